@@ -1035,9 +1035,8 @@ namespace OutlookBtCall
                     DataGridView1.DataSource = dw;
                 }
             }
-            // This count includes the skipped non-contact items, so it can be higher than the
-            // number of rows.
-            ToolStripStatusLabel1.Text = "Liczba kontaktów: " + Conversions.ToString(contacts.Count);
+            // The count is of the contacts loaded, without the skipped non-contact items.
+            ToolStripStatusLabel1.Text = "Liczba kontaktów: " + Conversions.ToString(ds.Tables["kontakty"].Rows.Count);
             // Gotowe
             DataGridView1.Sort(DataGridView1.Columns["Nazwisko"], System.ComponentModel.ListSortDirection.Ascending);
             // Wyloguj się
