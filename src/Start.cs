@@ -1121,7 +1121,7 @@ namespace OutlookBtCall
                 // The button is disabled for the whole listening window, so a second click cannot
                 // try to open a port that is already open.
                 ButtonBtKtoDzwoni.Enabled = false;
-                RadioButtonSzukajTelefon.Select();
+                RadioButtonSzukajTelefon.Checked = true;
                 TimerCzytajRS.Start();
                 // Open the serial port
                 SerialPortBT.Open();
@@ -1192,9 +1192,11 @@ namespace OutlookBtCall
             }
             catch (Exception ex)
             {
-                // Any failure, such as a missing or busy COM port, only shows this message. In
-                // that case the button stays disabled with its countdown text.
+                // Any failure, such as a missing or busy COM port, shows this message. The button
+                // is then enabled again with its own text, so the user can try again.
                 Interaction.MsgBox("Błąd bluetooth", MsgBoxStyle.Information, null);
+                ButtonBtKtoDzwoni.Enabled = true;
+                ButtonBtKtoDzwoni.Text = "Bluetooth Kto dzwoni?";
             }
         }
 

@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using OutlookBtCall;
 using Xunit;
@@ -16,7 +18,10 @@ public class StartTests
         "Piotr;Adamczyk;Firma 500;piotr@adamczyk.pl;12 345;\n" +
         "Ewa;O'Brien;Sklep 'Pod Lipą';ewa@example.com;;603300400\n";
 
-    static Start Otworz()
+    static readonly string Telefony = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/phone/phone.py");
+    int komunikaty;
+
+    Start Otworz()
     {
         string plik = Path.GetTempFileName();
         File.WriteAllText(plik, Kontakty);
@@ -24,7 +29,37 @@ public class StartTests
         Start start = new Start();
         start.Show();
         Application.DoEvents();
+        // A message box is modal: this closes it, and counts it.
+        System.Windows.Forms.Timer zamykacz = new System.Windows.Forms.Timer { Interval = 200 };
+        zamykacz.Tick += delegate
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != start).ToList())
+            {
+                komunikaty++;
+                form.Close();
+            }
+        };
+        zamykacz.Start();
+        start.Disposed += delegate { zamykacz.Dispose(); };
         return start;
+    }
+
+    static Process Telefon(string port, string dalej = "")
+    {
+        Process telefon = Process.Start(new ProcessStartInfo("python3", "-u " + Telefony + " " + port + " " + dalej)
+        {
+            UseShellExecute = false,
+            RedirectStandardOutput = true
+        });
+        for (int i = 0; i < 100 && !File.Exists(port); i++)
+            Thread.Sleep(50);
+        return telefon;
+    }
+
+    static string Zakoncz(Process telefon)
+    {
+        Process.Start("kill", telefon.Id.ToString()).WaitForExit();
+        return telefon.StandardOutput.ReadToEnd().Trim();
     }
 
     static T Znajdz<T>(Form form, string nazwa) where T : Control
@@ -92,5 +127,65 @@ public class StartTests
             Assert.Equal("", szukaj.Text);
             Assert.Equal(4, Kolumna(start, "Nazwisko").Length);
         }
+    }
+
+    [Fact]
+    public void CallerIdShowsTheCallersContactOrNoNumber()
+    {
+        using (Start start = Otworz())
+        {
+            Znajdz<TextBox>(start, "TextBoxPortGsm").Text = "41";
+            Process telefon = Telefon("COM41", "--caller 601200300");
+            Znajdz<Button>(start, "ButtonBtKtoDzwoni").PerformClick();
+            Zakoncz(telefon);
+            Assert.True(Znajdz<RadioButton>(start, "RadioButtonSzukajTelefon").Checked);
+            Assert.Equal("601200300", Znajdz<TextBox>(start, "TextBoxSzukaj").Text);
+            Assert.Equal(new[] { "Kowalski" }, Kolumna(start, "Nazwisko"));
+
+            telefon = Telefon("COM41", "--caller \"\"");
+            Znajdz<Button>(start, "ButtonBtKtoDzwoni").PerformClick();
+            Zakoncz(telefon);
+            Assert.Equal("Brak numeru", Znajdz<TextBox>(start, "TextBoxSzukaj").Text);
+            Assert.Equal(0, komunikaty);
+        }
+    }
+
+    [Fact]
+    public void CallerIdOnAWrongPortShowsTheErrorAndEnablesTheButtonAgain()
+    {
+        using (Start start = Otworz())
+        {
+            Znajdz<TextBox>(start, "TextBoxPortGsm").Text = "49";
+            Button przycisk = Znajdz<Button>(start, "ButtonBtKtoDzwoni");
+            przycisk.PerformClick();
+            Assert.Equal(1, komunikaty);
+            Assert.True(przycisk.Enabled);
+            Assert.Equal("Bluetooth Kto dzwoni?", przycisk.Text);
+        }
+    }
+
+    string Wybierz(string polePortu, string numerPortu, string kolumna, string pozycja)
+    {
+        using (Start start = Otworz())
+        {
+            Znajdz<TextBox>(start, polePortu).Text = numerPortu;
+            DataGridView grid = Znajdz<DataGridView>(start, "DataGridView1");
+            grid.CurrentCell = grid.Rows[1].Cells[kolumna];
+            Process telefon = Telefon("COM" + numerPortu);
+            grid.Columns[kolumna].ContextMenuStrip.Items[pozycja].PerformClick();
+            return Zakoncz(telefon);
+        }
+    }
+
+    [Fact]
+    public void LandlineDialsTheCurrentNumberOnTheTelefonPort()
+    {
+        Assert.Equal("COM42 <- ATDT 221234567;", Wybierz("TextBoxPortTel", "42", "Telefon", "ToolStripMenuItemStacjonarny"));
+    }
+
+    [Fact]
+    public void MobileDialsTheCurrentNumberOnTheBluetoothPort()
+    {
+        Assert.Equal("COM43 <- ATDT 601200300;", Wybierz("TextBoxPortGsm", "43", "Gsm", "ToolStripMenuItemKomorka"));
     }
 }
