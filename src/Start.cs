@@ -466,7 +466,12 @@ namespace OutlookBtCall
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
+                DataGridViewCellMouseEventHandler value_ = new DataGridViewCellMouseEventHandler(DataGridView1_CellMouseDown);
+                if (_DataGridView1 != null)
+                    _DataGridView1.CellMouseDown -= value_;
                 _DataGridView1 = value;
+                if (_DataGridView1 != null)
+                    _DataGridView1.CellMouseDown += value_;
             }
         }
 
@@ -1206,6 +1211,13 @@ namespace OutlookBtCall
             // dialling. "+48 (22) 123-45" becomes "+482212345". The comma is kept because it is a
             // pause in AT dial strings.
             return new string((numer ?? "").Where(znak => char.IsDigit(znak) || "+*#,".IndexOf(znak) >= 0).ToArray());
+        }
+
+        private void DataGridView1_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            // A right-click makes the clicked cell current, so the context menu dials its number.
+            if (e.Button == MouseButtons.Right && e.RowIndex >= 0 && e.ColumnIndex >= 0)
+                DataGridView1.CurrentCell = DataGridView1[e.ColumnIndex, e.RowIndex];
         }
 
         private void ToolStripMenuItemStacjonarny_Click(object sender, EventArgs e)

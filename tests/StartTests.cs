@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using OutlookBtCall;
@@ -170,7 +171,10 @@ public class StartTests
         {
             Znajdz<TextBox>(start, polePortu).Text = numerPortu;
             DataGridView grid = Znajdz<DataGridView>(start, "DataGridView1");
-            grid.CurrentCell = grid.Rows[1].Cells[kolumna];
+            grid.CurrentCell = grid.Rows[0].Cells["Nazwisko"];
+            // A right-click on .NET raises CellMouseDown and leaves the current cell as it was.
+            typeof(DataGridView).GetMethod("OnCellMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] {
+                new DataGridViewCellMouseEventArgs(grid.Columns[kolumna].Index, 1, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)) });
             Process telefon = Telefon("COM" + numerPortu);
             grid.Columns[kolumna].ContextMenuStrip.Items[pozycja].PerformClick();
             return Zakoncz(telefon);
