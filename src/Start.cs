@@ -7,6 +7,7 @@ using System.Drawing;
 using System.IO.Ports;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
@@ -1115,7 +1116,7 @@ namespace OutlookBtCall
             dw.RowFilter = "";
         }
 
-        private void ButtonBtKtoDzwoni_Click(object sender, EventArgs e)
+        private async void ButtonBtKtoDzwoni_Click(object sender, EventArgs e)
         {
             decimal wsk0, wsk1, wsk3;
             string numerTel, odbiorcy;
@@ -1124,8 +1125,10 @@ namespace OutlookBtCall
             try
             {
                 // The button is disabled for the whole listening window, so a second click cannot
-                // try to open a port that is already open.
+                // try to open a port that is already open, and so is the Bluetooth port box, as
+                // the port's name can't change while it is open.
                 ButtonBtKtoDzwoni.Enabled = false;
+                TextBoxPortGsm.Enabled = false;
                 RadioButtonSzukajTelefon.Checked = true;
                 TimerCzytajRS.Start();
                 // Open the serial port
@@ -1140,7 +1143,7 @@ namespace OutlookBtCall
                 sekundy = 1;
                 // Each pass waits up to ReadTimeout (1000 ms) in ReadLine plus 10 ms, so the 15
                 // passes give about a 15-second listening window. The button shows the passes
-                // left.
+                // left. ReadLine waits off the UI thread, so the window keeps responding.
                 do
                 {
                     Thread.Sleep(10);
@@ -1148,7 +1151,7 @@ namespace OutlookBtCall
                     {
                         // A read timeout is expected when no line arrives. It is swallowed so the
                         // countdown continues, and odbiorcy keeps its previous content.
-                        odbiorcy = SerialPortBT.ReadLine();
+                        odbiorcy = await Task.Run(() => SerialPortBT.ReadLine());
                     }
                     catch (Exception ex)
                     {
@@ -1193,14 +1196,18 @@ namespace OutlookBtCall
                     SerialPortBT.Close();
 
                 ButtonBtKtoDzwoni.Enabled = true;
+                TextBoxPortGsm.Enabled = true;
                 ButtonBtKtoDzwoni.Text = "Bluetooth Kto dzwoni?";
             }
             catch (Exception ex)
             {
-                // Any failure, such as a missing or busy COM port, shows this message. The button
-                // is then enabled again with its own text, so the user can try again.
+                // Any failure, such as a missing or busy COM port, shows this message. The port is
+                // closed and the button enabled again with its own text, so the user can try again.
                 Interaction.MsgBox("Błąd bluetooth", MsgBoxStyle.Information, null);
+                if (SerialPortBT.IsOpen)
+                    SerialPortBT.Close();
                 ButtonBtKtoDzwoni.Enabled = true;
+                TextBoxPortGsm.Enabled = true;
                 ButtonBtKtoDzwoni.Text = "Bluetooth Kto dzwoni?";
             }
         }

@@ -68,6 +68,16 @@ public class StartTests
         return (T)form.Controls.Find(nazwa, true).Single();
     }
 
+    // Returns once caller ID has stopped listening, handling the window's messages meanwhile.
+    static void Czekaj(Button przycisk)
+    {
+        for (int i = 0; i < 2000 && !przycisk.Enabled; i++)
+        {
+            Application.DoEvents();
+            Thread.Sleep(10);
+        }
+    }
+
     static string[] Kolumna(Form form, string kolumna)
     {
         return Znajdz<DataGridView>(form, "DataGridView1").Rows.Cast<DataGridViewRow>()
@@ -137,14 +147,20 @@ public class StartTests
         {
             Znajdz<TextBox>(start, "TextBoxPortGsm").Text = "41";
             Process telefon = Telefon("COM41", "--caller 601200300");
-            Znajdz<Button>(start, "ButtonBtKtoDzwoni").PerformClick();
+            Button przycisk = Znajdz<Button>(start, "ButtonBtKtoDzwoni");
+            przycisk.PerformClick();
+            // The click returns to the window while caller ID still listens.
+            Assert.False(przycisk.Enabled);
+            Assert.False(Znajdz<TextBox>(start, "TextBoxPortGsm").Enabled);
+            Czekaj(przycisk);
             Zakoncz(telefon);
             Assert.True(Znajdz<RadioButton>(start, "RadioButtonSzukajTelefon").Checked);
             Assert.Equal("601200300", Znajdz<TextBox>(start, "TextBoxSzukaj").Text);
             Assert.Equal(new[] { "Kowalski" }, Kolumna(start, "Nazwisko"));
 
             telefon = Telefon("COM41", "--caller \"\"");
-            Znajdz<Button>(start, "ButtonBtKtoDzwoni").PerformClick();
+            przycisk.PerformClick();
+            Czekaj(przycisk);
             Zakoncz(telefon);
             Assert.Equal("Brak numeru", Znajdz<TextBox>(start, "TextBoxSzukaj").Text);
             Assert.Equal(0, komunikaty);
