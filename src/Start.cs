@@ -1244,6 +1244,8 @@ namespace OutlookBtCall
             catch (Exception ex)
             {
                 Interaction.MsgBox("Błąd wybierania", MsgBoxStyle.Information, "Link");
+                if (SerialPortTel.IsOpen)
+                    SerialPortTel.Close();
             }
         }
 
@@ -1264,6 +1266,9 @@ namespace OutlookBtCall
             catch (Exception ex)
             {
                 Interaction.MsgBox("Błąd wybierania", MsgBoxStyle.Information, "Link");
+                // While caller ID listens, the port is its own and stays open.
+                if (SerialPortBT.IsOpen && ButtonBtKtoDzwoni.Enabled)
+                    SerialPortBT.Close();
             }
         }
 
