@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
@@ -82,7 +81,6 @@ namespace OutlookBtCall
         private Label _LabelTelefon;
         private DataSet ds;
         private DataView dw;
-        private static List<WeakReference> __ENCList = new List<WeakReference>();
 
         public Start()
         {
@@ -90,8 +88,6 @@ namespace OutlookBtCall
             // keeps them ready for Start_Load and for any handler raised while the controls are
             // built.
             Load += new EventHandler(this.Start_Load);
-            lock (__ENCList)
-                __ENCList.Add(new WeakReference(this));
             ds = new DataSet();
             dw = new DataView();
             InitializeComponent();
