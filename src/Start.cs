@@ -988,8 +988,8 @@ namespace OutlookBtCall
             // Conversion.Val reads the leading number of the text, so "6" gives COM6, while text
             // with no leading digits gives 0 and so COM0. The port names set in the designer are
             // overwritten here.
-            SerialPortTel.PortName = Conversions.ToString(("COM" + Conversions.ToString(Conversion.Val(TextBoxPortTel.Text))));
-            SerialPortBT.PortName = Conversions.ToString(("COM" + Conversions.ToString(Conversion.Val(TextBoxPortGsm.Text))));
+            SerialPortTel.PortName = "COM" + Conversions.ToString(Conversion.Val(TextBoxPortTel.Text));
+            SerialPortBT.PortName = "COM" + Conversions.ToString(Conversion.Val(TextBoxPortGsm.Text));
             LoadAll();
         }
         private void LoadAll()
@@ -1286,12 +1286,12 @@ namespace OutlookBtCall
         {
             // The port name follows every edit in the box. It is applied only on the next Open,
             // which happens per call.
-            SerialPortTel.PortName = "COM" + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(Microsoft.VisualBasic.Conversion.Val(TextBoxPortTel.Text));
+            SerialPortTel.PortName = "COM" + Conversions.ToString(Conversion.Val(TextBoxPortTel.Text));
         }
 
         private void TextBoxPortGsm_TextChanged(object sender, EventArgs e)
         {
-            SerialPortBT.PortName = Conversions.ToString(("COM" + Conversions.ToString(Conversion.Val(TextBoxPortGsm.Text))));
+            SerialPortBT.PortName = "COM" + Conversions.ToString(Conversion.Val(TextBoxPortGsm.Text));
         }
     }
 }
