@@ -1012,30 +1012,27 @@ namespace OutlookBtCall
             // Logowanie bez potwierdzenia
             Session.Logon("Outlook", System.Reflection.Missing.Value, false, true);
             catalog = Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderContacts);
-            contacts = (Microsoft.Office.Interop.Outlook.Items)catalog.Items;
+            contacts = catalog.Items;
 
             // Setup and expand the progress bar
             ToolStripProgressBar1.Minimum = 0;
             // The maximum is the full item count, matching the loop bound below.
             ToolStripProgressBar1.Maximum = contacts.Count;
+            // Outlook Items is indexed from 1, so the loop runs 1..Count inclusive.
+            for (int i = 1; i <= contacts.Count; i++)
             {
-                int loopTo = contacts.Count;
-                // Outlook Items is indexed from 1, so the loop runs 1..Count inclusive.
-                for (int i = 1; i <= loopTo; i++)
-                {
-                    // The contacts folder can also hold items that are not ContactItem, for
-                    // example distribution lists. The as cast makes those null, and they are
-                    // skipped after the progress bar has moved.
-                    item = contacts[i] as Microsoft.Office.Interop.Outlook.ContactItem;
-                    ToolStripProgressBar1.Value = i;
-                    if (item == null)
-                        continue;
-                    // Spaces are removed from the phone numbers so that a typed number without
-                    // spaces, or a caller-ID number, still matches with LIKE.
-                    ds.Tables["kontakty"].Rows.Add(item.FirstName, item.LastName, item.CompanyName, item.Email1Address, Strings.Replace(item.BusinessTelephoneNumber, " ", "", 1, -1, CompareMethod.Binary), Strings.Replace(item.MobileTelephoneNumber, " ", "", 1, -1, CompareMethod.Binary));
-                    dw.Table = ds.Tables["kontakty"];
-                    DataGridView1.DataSource = dw;
-                }
+                // The contacts folder can also hold items that are not ContactItem, for
+                // example distribution lists. The as cast makes those null, and they are
+                // skipped after the progress bar has moved.
+                item = contacts[i] as Microsoft.Office.Interop.Outlook.ContactItem;
+                ToolStripProgressBar1.Value = i;
+                if (item == null)
+                    continue;
+                // Spaces are removed from the phone numbers so that a typed number without
+                // spaces, or a caller-ID number, still matches with LIKE.
+                ds.Tables["kontakty"].Rows.Add(item.FirstName, item.LastName, item.CompanyName, item.Email1Address, Strings.Replace(item.BusinessTelephoneNumber, " ", ""), Strings.Replace(item.MobileTelephoneNumber, " ", ""));
+                dw.Table = ds.Tables["kontakty"];
+                DataGridView1.DataSource = dw;
             }
             // The count is of the contacts loaded, without the skipped non-contact items.
             ToolStripStatusLabel1.Text = "Liczba kontaktów: " + Conversions.ToString(ds.Tables["kontakty"].Rows.Count);
