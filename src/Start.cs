@@ -1111,7 +1111,7 @@ namespace OutlookBtCall
 
         private async void ButtonBtKtoDzwoni_Click(object sender, EventArgs e)
         {
-            decimal wsk0, wsk1, wsk3;
+            int wsk0, wsk1, wsk3;
             string numerTel, odbiorcy;
             int sekundy;
 
@@ -1149,17 +1149,17 @@ namespace OutlookBtCall
                     catch (Exception ex)
                     {
                     }
-                    if (Strings.InStr(odbiorcy, "+CLIP:", CompareMethod.Binary) != 0)
+                    if (Strings.InStr(odbiorcy, "+CLIP:") != 0)
                     {
                         // A caller-ID line looks like +CLIP: "600100200",129. InStr and Mid count
                         // from 1, so ":" is at 6 and adding 3 skips the colon, the space and the
                         // opening quote, which puts wsk0 at 9, the first digit.
-                        wsk0 = Strings.InStr(odbiorcy, ":", CompareMethod.Binary) + 3;
+                        wsk0 = Strings.InStr(odbiorcy, ":") + 3;
                         // This is the closing quote, searched from the first digit onward. In the
                         // example it is at 18, so wsk3 = 18 - 9 = 9 characters of number.
-                        wsk1 = Strings.InStr(Convert.ToInt32(wsk0), odbiorcy, "\"", CompareMethod.Binary);
+                        wsk1 = Strings.InStr(wsk0, odbiorcy, "\"");
                         wsk3 = wsk1 - wsk0;
-                        numerTel = Strings.Mid(odbiorcy, Convert.ToInt32(wsk0), Convert.ToInt32(wsk3));
+                        numerTel = Strings.Mid(odbiorcy, wsk0, wsk3);
                         // Two characters or fewer are treated as no usable number, for example an
                         // empty "" in a withheld-number report.
                         if (Strings.Len(numerTel) <= 2)
@@ -1196,7 +1196,7 @@ namespace OutlookBtCall
             {
                 // Any failure, such as a missing or busy COM port, shows this message. The port is
                 // closed and the button enabled again with its own text, so the user can try again.
-                Interaction.MsgBox("Błąd bluetooth", MsgBoxStyle.Information, null);
+                Interaction.MsgBox("Błąd bluetooth", MsgBoxStyle.Information);
                 if (SerialPortBT.IsOpen)
                     SerialPortBT.Close();
                 ButtonBtKtoDzwoni.Enabled = true;
