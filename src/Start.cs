@@ -1146,7 +1146,7 @@ namespace OutlookBtCall
                         // countdown continues, and odbiorcy keeps its previous content.
                         odbiorcy = await Task.Run(() => SerialPortBT.ReadLine());
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                     }
                     if (Strings.InStr(odbiorcy, "+CLIP:") != 0)
@@ -1192,7 +1192,7 @@ namespace OutlookBtCall
                 TextBoxPortGsm.Enabled = true;
                 ButtonBtKtoDzwoni.Text = "Bluetooth Kto dzwoni?";
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Any failure, such as a missing or busy COM port, shows this message. The port is
                 // closed and the button enabled again with its own text, so the user can try again.
@@ -1234,7 +1234,7 @@ namespace OutlookBtCall
                 Thread.Sleep(1000);
                 SerialPortTel.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Interaction.MsgBox("Błąd wybierania", MsgBoxStyle.Information, "Link");
                 if (SerialPortTel.IsOpen)
@@ -1256,7 +1256,7 @@ namespace OutlookBtCall
                 Thread.Sleep(1000);
                 SerialPortBT.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Interaction.MsgBox("Błąd wybierania", MsgBoxStyle.Information, "Link");
                 // While caller ID listens, the port is its own and stays open.
@@ -1273,7 +1273,7 @@ namespace OutlookBtCall
                 // and punctuation are passed to whatever app handles the scheme.
                 Process.Start("callto:" + DataGridView1.CurrentCell.Value.ToString());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Interaction.MsgBox("Błąd wybierania", MsgBoxStyle.Information, "Link");
             }
