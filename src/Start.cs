@@ -1182,23 +1182,20 @@ namespace OutlookBtCall
                     sekundy = sekundy + 1;
                 }
                 while (sekundy <= 15);
-
-                // This is reached when 15 passes end with no +CLIP line; the port is still open
-                // then.
-                if (SerialPortBT.IsOpen)
-                    SerialPortBT.Close();
-
-                ButtonBtKtoDzwoni.Enabled = true;
-                TextBoxPortGsm.Enabled = true;
-                ButtonBtKtoDzwoni.Text = "Bluetooth Kto dzwoni?";
             }
             catch (Exception)
             {
-                // Any failure, such as a missing or busy COM port, shows this message. The port is
-                // closed and the button enabled again with its own text, so the user can try again.
+                // Any failure, such as a missing or busy COM port, shows this message.
                 Interaction.MsgBox("Błąd bluetooth", MsgBoxStyle.Information);
+            }
+            finally
+            {
+                // The port is still open when 15 passes end with no +CLIP line, or after a
+                // failure. It is closed and the button enabled again with its own text, so the
+                // user can try again.
                 if (SerialPortBT.IsOpen)
                     SerialPortBT.Close();
+
                 ButtonBtKtoDzwoni.Enabled = true;
                 TextBoxPortGsm.Enabled = true;
                 ButtonBtKtoDzwoni.Text = "Bluetooth Kto dzwoni?";
